@@ -942,7 +942,7 @@ namespace CN3App
 
         private void MonStop(byte ch)
         {
-            this.ArryTimer[ch].Enabled = true;
+            this.ArryTimer[ch].Enabled = false;
             short Ret;
 
             Ret = Tusbs03cn3.Tusbs03cn3_Counter_Stop(DevId, ch); // カウンタ停止

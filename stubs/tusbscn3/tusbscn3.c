@@ -51,18 +51,23 @@ static uint32_t total_at(double rate, double ms)
 	return (uint32_t)(uint64_t)(rate * ms / 1000.0);
 }
 
+/* Milliseconds counted since Counter_Start, up to now or to Counter_Stop. */
+static double elapsed_ms(const channel *c)
+{
+	return ((c->running ? now_sec() : c->stopped) - c->start) * 1000.0;
+}
+
 /* Brings a channel up to the present: latches ended cycles (mode 1) or pushes their totals
  * onto the FIFO (mode 2). */
 static void update(unit *u, int ch)
 {
 	channel *c = &u->ch[ch];
 	double rate = u->rate[ch];
-	double t = c->running ? now_sec() : c->stopped;
 	long ended;
 
 	if (c->mode == 0 || c->cycle == 0)
 		return;
-	ended = (long)((t - c->start) * 1000.0 / c->cycle);
+	ended = (long)(elapsed_ms(c) / c->cycle);
 	if (ended <= c->cycles)
 		return;
 	if (c->mode == 1) {
@@ -77,9 +82,7 @@ static void update(unit *u, int ch)
 
 static uint32_t total_now(unit *u, int ch)
 {
-	channel *c = &u->ch[ch];
-	double t = c->running ? now_sec() : c->stopped;
-	return total_at(u->rate[ch], (t - c->start) * 1000.0);
+	return total_at(u->rate[ch], elapsed_ms(&u->ch[ch]));
 }
 
 /* Checks id and ch, brings the channel up to date and hands back its unit. */

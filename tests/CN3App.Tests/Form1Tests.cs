@@ -148,6 +148,7 @@ namespace CN3App.Tests
         public void BadCycleShowsAnErrorAndStartsNothing()
         {
             Open(0);
+            form.TxtCycle0.Text = "200";
             form.TxtCycle1.Text = "abc";
             form.MonBtn1.PerformClick();
             form.TxtCycle2.Text = "65537";

@@ -889,10 +889,11 @@ namespace CN3App
                 for (byte i = 0; i < 3; i++)
                 {
                     // The log button's text is the only record of which channels are logging.
-                    // Those channels have their counters stopped before the device is closed.
+                    // Those channels have their counters stopped and their files closed before the device is closed.
                     if (this.ArryLogBtn[i].Text == CS_LOG_STOP)
                     {
                         Tusbs03cn3.Tusbs03cn3_Counter_Stop(DevId, i);
+                        file_w[i].Close();
                     }
                 }
             }

@@ -231,11 +231,13 @@ namespace CN3App.Tests
         public void ClosingWhileLoggingLetsTheUnitOpenAgain()
         {
             Open(0);
-            ChooseFile();
+            string run = ChooseFile();
             form.TxtCycle0.Text = "100";
             form.LogBtn0.PerformClick();
             Pump(300);
             form.Close();
+            Assert.Equal("周期[ms] = 100", File.ReadAllLines(run + "_CH1_001.dat")[1]);
+            Assert.NotEmpty(Logged(run + "_CH1_001.dat")); // the header and the counts reach the file
 
             answerFile = null;
             Open(0);

@@ -944,6 +944,7 @@ namespace CN3App
         private void MonStop(byte ch)
         {
             this.ArryTimer[ch].Enabled = false;
+            CntMode[ch] = CntModeVal.Wait;
             short Ret;
 
             Ret = Tusbs03cn3.Tusbs03cn3_Counter_Stop(DevId, ch); // カウンタ停止
@@ -1031,6 +1032,9 @@ namespace CN3App
             }
             catch (Exception ex)
             {
+                // A file that cannot be opened leaves the channel idle, so its timer and counter stop.
+                this.ArryTimer[ch].Enabled = false;
+                Tusbs03cn3.Tusbs03cn3_Counter_Stop(DevId, ch);
                 MessageBox.Show(ex.Message);
                 return;
             }
@@ -1226,6 +1230,7 @@ namespace CN3App
             Ret = Tusbs03cn3.Tusbs03cn3_Status_Read(DevId, ch, out Sts); // 計数器ステータスを読み出し。
             if (Ret != 0)
             {
+                this.ArryTimer[ch].Enabled = false;
                 MessageBox.Show(Tusbs03cn3.GetErrMessage(Ret));
                 return;
             }

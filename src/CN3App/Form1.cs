@@ -1028,7 +1028,7 @@ namespace CN3App
             string str = SaveFileNameBase[ch] + "_" + SaveFileCounter[ch].ToString("000") + ".dat";
             try
             {
-                file_w[ch] = new StreamWriter(@str, false, Encoding.Default);
+                file_w[ch] = new StreamWriter(str, false, Encoding.Default);
             }
             catch (Exception ex)
             {
@@ -1271,7 +1271,7 @@ namespace CN3App
             }
             // The buffer holds 512 entries, so dividing by 5.12 gives a percentage. For example,
             // 256 entries show as 50%.
-            this.ArryLblFifolen[ch].Text = ((double)Cnt / 5.12).ToString() + "%";
+            this.ArryLblFifolen[ch].Text = (Cnt / 5.12).ToString() + "%";
             if (Cnt != 0)
             {
                 // Cnt is passed by ref, so the loop below uses the value it holds after this call.
@@ -1311,7 +1311,7 @@ namespace CN3App
                         {
                             outwk = temp_cnt - PreCount[ch];
                         }
-                        outstr = outwk.ToString(); ;
+                        outstr = outwk.ToString();
                     }
                     // PreCount is updated in both modes. If the mode radio button changes during
                     // logging, the next difference is still taken from the last value read.
@@ -1327,7 +1327,7 @@ namespace CN3App
                     {
                         LogStop(ch);
                         this.ArryEtcMessage[ch].Text = "取込数制限で停止";
-                        this.ArryListCnt[ch].TopIndex = (short)(32767 - 1);
+                        this.ArryListCnt[ch].TopIndex = 32767 - 1;
                         return;
                     }
                 }
